@@ -1,0 +1,21 @@
+using UnityEngine;
+
+[System.Serializable]
+public partial class TouchScript : MonoBehaviour {
+
+    /// <summary>
+    /// Unity calls this on mouse press over this object's collider.
+    /// </summary>
+    public void OnMouseDown()
+    {
+        // Each press flips isSelect.
+        if (isSelect == false)
+            isSelect = true;
+        else
+            isSelect = false;
+    }
+    
+    public void Main() {
+        
+    }
+}
