@@ -4,6 +4,12 @@ using System;
 [Serializable]
 public partial class CameraMove : MonoBehaviour
 {
+	public Transform targetCameraUp;
+	public Transform targetCamera;
+	public Transform targetTapis;
+	public Vector3 to;
+	public Launch launchScript;
+
 	public virtual void Start ()
 	{
 		targetCameraUp = GameObject.Find("CamTargetUp").transform;

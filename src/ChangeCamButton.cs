@@ -4,6 +4,8 @@ using System;
 [Serializable]
 public partial class ChangeCamButton : MonoBehaviour
 {
+	public Launch launchScript;
+
 	/// <summary>
 	/// Toggles the same cameraUp flag that Launch's on-screen camera button flips and that
 	/// CameraMove reads. OnMouseDown only fires if this object has a collider.

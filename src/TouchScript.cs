@@ -3,6 +3,8 @@ using UnityEngine;
 [System.Serializable]
 public partial class TouchScript : MonoBehaviour {
 
+    public static bool isSelect = false;
+
     /// <summary>
     /// Unity calls this on mouse press over this object's collider.
     /// </summary>

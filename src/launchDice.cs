@@ -4,6 +4,42 @@ using System;
 [Serializable]
 public partial class Launch : MonoBehaviour
 {
+	public int widthScreen;
+	public int heightScreen;
+	public GameObject LaunchDice;
+	public GameObject Tapis;
+	public GameObject CibleTapis;
+	public GameObject posStartLaunch;
+	public GameObject posStart1;
+	public GameObject posStart2;
+	public GameObject posStart3;
+	public GameObject posStart4;
+	public GameObject posStart5;
+	public GameObject posStart6;
+	public GameObject desInstantiate1;
+	public GameObject desInstantiate2;
+	public GameObject desInstantiate3;
+	public GameObject desInstantiate4;
+	public GameObject desInstantiate5;
+	public GameObject desInstantiate6;
+	// The die prefab, set in the scene.
+	public GameObject Dice;
+	public Vector3 vPosStartPoint;
+	public Vector3 vPosStart1;
+	public Vector3 vPosStart2;
+	public Vector3 vPosStart3;
+	public Vector3 vPosStart4;
+	public Vector3 vPosStart5;
+	public Vector3 vPosStart6;
+	public Vector3 TapisDirection;
+	public Vector3 posCamera;
+	// The high camera view when set; CameraMove and ChangeCamButton read it.
+	public bool cameraUp;
+	public Texture boutonLaunchTexture;
+	public Texture boutonCameraTexture;
+	public Texture boutonReturnTexture;
+	public GoogleAnalyticsV3 googleAnalytics;
+
 	/// <summary>
 	/// Places the chosen number of dice at rest on their start points. Dice are only thrown later,
 	/// by the launch button.
