@@ -96,10 +96,10 @@ public static class Program
 	public static string Report ()
 	{
 		var report = string.Format("time {0:F2}  isSelect {1}  level loaded {2}", Time.time, TouchScript.isSelect, Application.loadedLevel?.ToString() ?? "none");
-		var launch = GameObject.Find("Launch");
+		var launch = GameObject.Find("Launch")?.GetComponent<Launch>();
 		if (launch != null)
-			report += string.Format("\n  cameraUp {0}  camera {1}  posCamera {2}  display die rotation {3}", launch.GetComponent<Launch>().cameraUp,
-				GameObject.Find("Camera").transform.position, launch.GetComponent<Launch>().posCamera, GameObject.Find("DisplayDice").transform.rotation);
+			report += string.Format("\n  cameraUp {0}  camera {1}  posCamera {2}  display die rotation {3}", launch.cameraUp,
+				GameObject.Find("Camera").transform.position, launch.posCamera, GameObject.Find("DisplayDice").transform.rotation);
 		foreach (var die in Dice())
 			report += string.Format("\n  {0} at {1}  collider {2}  force {3}{4}", die.name, die.transform.position, die.collider.enabled ? "on" : "off",
 				die.rigidbody.force, die.GetComponent<AudioSource>().playedVolume is float volume ? string.Format("  sound played at volume {0:F2}", volume) : "");
