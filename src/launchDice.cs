@@ -133,13 +133,13 @@ public partial class Launch : MonoBehaviour
 		int buttonCameraSize = widthScreen * 2 / 100;
 		
 		// GUI.Button is evaluated first, so the click is consumed even when TouchScript.isSelect
-		// blocks the throw.
-		if (GUI.Button (new Rect (widthScreen  - ( buttonLaunchSize + buttonCameraSize ), heightScreen  - ( buttonLaunchSize + buttonCameraSize), buttonLaunchSize, buttonLaunchSize), boutonLaunchTexture) && !TouchScript.isSelect)
+		// blocks the throw or a DestroyDice is still pending.
+		if (GUI.Button (new Rect (widthScreen  - ( buttonLaunchSize + buttonCameraSize ), heightScreen  - ( buttonLaunchSize + buttonCameraSize), buttonLaunchSize, buttonLaunchSize), boutonLaunchTexture) && !TouchScript.isSelect && !IsInvoking("DestroyDice"))
         {
             // Re-throw sequence: colliders switch off one die every 0.05 s so the old dice drop
             // through the table, all dice are destroyed at 1 s, and DestroyDice then calls
-            // RelanceDice to throw fresh ones. Pressing again within that second schedules a
-            // second DestroyDice and a second throw.
+            // RelanceDice to throw fresh ones. A press within that second is ignored, so two
+            // throws never overlap.
             Invoke("DisparitionDice1", 0);
             Invoke("DisparitionDice2", 0.05f);
             Invoke("DisparitionDice3", 0.1f);

@@ -231,6 +231,8 @@ namespace UnityEngine
 
 		public void Invoke (string methodName, float time) { Engine.invokes.Add((this, methodName, Time.time + time)); }
 
+		public bool IsInvoking (string methodName) { return Engine.invokes.Any(i => i.target == this && i.method == methodName); }
+
 		// Runs the named message if this script has it and its object is still in the scene.
 		internal void Call (string methodName, object value = null)
 		{

@@ -69,6 +69,17 @@ public class DiceSceneTests
 	}
 
 	[Fact]
+	public void ASecondPressBeforeTheThrowLeavesOnlyOneSetOfDice ()
+	{
+		Open(6);
+		Program.Step("945,545");
+		Program.Run(0.1f);
+		Program.Step("945,545");
+		Program.Run(3);
+		Assert.Equal(6, Program.Dice().Length);
+	}
+
+	[Fact]
 	public void EachPressOnTheTouchObjectFlipsIsSelect ()
 	{
 		Open(1);
