@@ -118,8 +118,7 @@ public partial class Launch : MonoBehaviour
 	/// </summary>
 	public virtual void Update ()
 	{
-		GameObject Camera = null;
-		Camera = GameObject.Find ("Camera");
+		GameObject Camera = GameObject.Find ("Camera");
 		if(!cameraUp)
             posCamera = Camera.transform.position;
 	}
@@ -256,10 +255,9 @@ public partial class Launch : MonoBehaviour
 		// Every die spawns at the same launch point. The stagger in RelanceDice keeps them from
 		// being created inside one another.
 		desInstantiate1 = (GameObject)Instantiate(Dice, vPosStartPoint, Dice.transform.rotation);
-		Vector3 x = vPosStartPoint;
 		
 		// Repeats the position already given to Instantiate.
-		desInstantiate1.transform.position = x;
+		desInstantiate1.transform.position = vPosStartPoint;
 		desInstantiate1.rigidbody.AddForce((TapisDirection) * LaunchForce);
 	}
 	
@@ -267,9 +265,8 @@ public partial class Launch : MonoBehaviour
 	{
 		int LaunchForce= UnityEngine.Random.Range(350, 400);
 		desInstantiate2 = (GameObject)Instantiate(Dice, vPosStartPoint, Dice.transform.rotation);
-		Vector3 x = vPosStartPoint;
 		
-		desInstantiate2.transform.position = x;
+		desInstantiate2.transform.position = vPosStartPoint;
 		desInstantiate2.rigidbody.AddForce((TapisDirection) * LaunchForce);
 	}
 	
@@ -277,9 +274,8 @@ public partial class Launch : MonoBehaviour
 	{
 		int LaunchForce= UnityEngine.Random.Range(350, 400);
 		desInstantiate3 = (GameObject)Instantiate(Dice, vPosStartPoint, Dice.transform.rotation);
-		Vector3 x = vPosStartPoint;
 		
-		desInstantiate3.transform.position = x;
+		desInstantiate3.transform.position = vPosStartPoint;
 		desInstantiate3.rigidbody.AddForce((TapisDirection) * LaunchForce);
 	}
 	
@@ -287,9 +283,8 @@ public partial class Launch : MonoBehaviour
 	{
 		int LaunchForce= UnityEngine.Random.Range(350, 400);
 		desInstantiate4 = (GameObject)Instantiate(Dice, vPosStartPoint, Dice.transform.rotation);
-		Vector3 x = vPosStartPoint;
 		
-		desInstantiate4.transform.position = x;
+		desInstantiate4.transform.position = vPosStartPoint;
 		desInstantiate4.rigidbody.AddForce((TapisDirection) * LaunchForce);
 	}
 	
@@ -297,9 +292,8 @@ public partial class Launch : MonoBehaviour
 	{
 		int LaunchForce= UnityEngine.Random.Range(350, 400);
 		desInstantiate5 = (GameObject)Instantiate(Dice, vPosStartPoint, Dice.transform.rotation);
-		Vector3 x = vPosStartPoint;
 		
-		desInstantiate5.transform.position = x;
+		desInstantiate5.transform.position = vPosStartPoint;
 		desInstantiate5.rigidbody.AddForce((TapisDirection) * LaunchForce);
 	}
 	
@@ -307,9 +301,8 @@ public partial class Launch : MonoBehaviour
 	{
 		int LaunchForce= UnityEngine.Random.Range(350, 400);
 		desInstantiate6 = (GameObject)Instantiate(Dice, vPosStartPoint, Dice.transform.rotation);
-		Vector3 x = vPosStartPoint;
 		
-		desInstantiate6.transform.position = x;
+		desInstantiate6.transform.position = vPosStartPoint;
 		desInstantiate6.rigidbody.AddForce((TapisDirection) * LaunchForce);
 	}
 	
