@@ -41,6 +41,4 @@ public partial class CameraMove : MonoBehaviour
         }
         
     }
-
-	public virtual void Main() {}
 }

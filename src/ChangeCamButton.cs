@@ -17,6 +17,4 @@ public partial class ChangeCamButton : MonoBehaviour
         else    
             launchScript.cameraUp = false;
     }
-
-	public virtual void Main() {}
 }

@@ -345,6 +345,4 @@ public partial class Launch : MonoBehaviour
 		if(desInstantiate6 != null)
 			desInstantiate6.collider.enabled = false;
 	}
-
-	public virtual void Main() {}
 }

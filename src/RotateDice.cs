@@ -16,6 +16,4 @@ public class RotateDice : MonoBehaviour
 		transform.Rotate(new Vector3(0, 50, 0) * Time.deltaTime);
 		transform.Rotate(new Vector3(50, 0, 0) * Time.deltaTime, Space.World);
 	}
-
-	public virtual void Main() {}
 }

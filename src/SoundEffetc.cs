@@ -24,6 +24,4 @@ public partial class SoundEffetc : MonoBehaviour
 		audio.volume = normalisedCollisionSpeed;
 		audio.Play ();
 	}
-
-	public virtual void Main() {}
 }

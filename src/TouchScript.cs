@@ -16,8 +16,4 @@ public partial class TouchScript : MonoBehaviour {
         else
             isSelect = false;
     }
-    
-    public void Main() {
-        
-    }
 }
